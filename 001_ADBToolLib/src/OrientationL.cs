@@ -1,0 +1,7 @@
+namespace ADBToolLib
+{
+    public enum OrientationL
+    {
+        undefine, vertical, horizontal
+    }
+}
