@@ -32,7 +32,7 @@ namespace TouchzoneManageTool
         {
             if (ADB.LastClient != null)
             {
-                if (ADB.LastClient.state == ClassADBClient.ESTADO.Conectado)
+                if (ADB.LastClient.state == State.device)
                 {
                     // Error is set before the confirmation app is stopped. The monitoring loop
                     // then sees the app gone, breaks, and shows the failure message instead of
@@ -76,7 +76,7 @@ namespace TouchzoneManageTool
                     this.UpdateLabelSize(filename);
                     if (ADB.LastClient != null)
                     {
-                        if (ADB.LastClient.state == ClassADBClient.ESTADO.Conectado)
+                        if (ADB.LastClient.state == State.device)
                         {
                             if (ADB.LastClient.RunningApplication("com.android.backupconfirm"))
                             {
@@ -209,7 +209,7 @@ namespace TouchzoneManageTool
                     this.UpdateLabelSize(filename);
                     if (ADB.LastClient != null)
                     {
-                        if (ADB.LastClient.state == ClassADBClient.ESTADO.Conectado)
+                        if (ADB.LastClient.state == State.device)
                         {
                             if (ADB.LastClient.RunningApplication("com.android.backupconfirm"))
                             {
@@ -299,7 +299,7 @@ namespace TouchzoneManageTool
                 {
                     if (ADB.LastClient != null)
                     {
-                        if (ADB.LastClient.state == ClassADBClient.ESTADO.Conectado)
+                        if (ADB.LastClient.state == State.device)
                         {
                             if (ADB.LastClient.RunningApplication("com.android.backupconfirm"))
                             {

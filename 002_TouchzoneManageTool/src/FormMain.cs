@@ -336,6 +336,10 @@ namespace TouchzoneManageTool
             InitializeComponent();
             this.txtIP.Text = Settings.Default.LastIp;
             ADB = new ClassADBServer(_ConfigurationPath, true, ConnectionType.ethernet);
+            // Supported devices: model, build id, release, flip and the SurfaceOrientation values
+            // that mean vertical.
+            ADB.ModelTZs.Add(new CalronorDevice("TOUCHZONE", "TZ01", "7.1", RotateFlipType.RotateNoneFlipNone, new List<int> { 0, 2 }));
+            ADB.ModelTZs.Add(new CalronorDevice("TOUCHZONE_V3", "TZ03", "9", RotateFlipType.Rotate270FlipNone, new List<int> { 1, 3 }));
             // The kill runs before any handler is attached, so it never reaches the console or the
             // device list.
             ADB.KillServer();
@@ -355,6 +359,14 @@ namespace TouchzoneManageTool
          else { 
         txtBackupRestore.Text = Settings.Default.LastBackupSystem + "\\" + DateTime.Now.ToString("yyyy_MM_dd-HH_mm_ss") + "-backup.ab";
         }
+        }
+        /// <summary>
+        /// The splash screen is closed once the main window is shown.
+        /// </summary>
+        public FormMain(string _ConfigurationPath, FormSplash _Splash)
+            : this(_ConfigurationPath)
+        {
+            this.Shown += (sender, e) => _Splash.Invoke(new MethodInvoker(_Splash.Close));
         }
         /// <summary>
         /// This runs after the form is visible, so the status label updates are seen. Any device
@@ -1198,7 +1210,7 @@ namespace TouchzoneManageTool
                     ScreenInDownload = true;
                     // The temporary file goes in the current directory, not the executable folder,
                     // and every pass reuses the same name.
-                    string path = Directory.GetCurrentDirectory() + "\\tmp.jpg";
+                    string path = Path.Combine(Directory.GetCurrentDirectory(), "tmp.jpg");
                     ADB.LastClient.GetScreenshot(path);
                     if (File.Exists(path))
                     {

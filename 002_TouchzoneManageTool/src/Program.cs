@@ -42,7 +42,7 @@ namespace TouchzoneManageTool
                 AppDomain.CurrentDomain.AssemblyResolve +=new ResolveEventHandler(CurrentDomain_AssemblyResolve);
 
                 vwSplash.UpdateProgress("Inizialize application ...");
-                Application.Run(new FormMainGui(ConfigurationPath, vwSplash));
+                Application.Run(new FormMain(ConfigurationPath, vwSplash));
                 
             }
             catch (Exception Ex)
