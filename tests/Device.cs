@@ -45,6 +45,14 @@ namespace TouchzoneManageTool.Tests
             File.WriteAllText(file, text.Replace(from, to));
         }
 
+        /// <summary>
+        /// Runs a command line on the device, as a user at the device would.
+        /// </summary>
+        public string Shell(string line)
+        {
+            return new GenericCommand(new ClassExecuteCommand(WorkFolder)).GetCommandSync("adb -s 127.0.0.1:5555 shell \"" + line + "\"").StandardOutput;
+        }
+
         public ClassADBClient Connect()
         {
             Xunit.Assert.True(Server.Connect(IPAddress.Parse("127.0.0.1"), 5555));

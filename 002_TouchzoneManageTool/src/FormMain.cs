@@ -464,13 +464,14 @@ namespace TouchzoneManageTool
                     if (!ADB.LastClient.isCalronor)
                     {
                         pnlBackup.Enabled = false;
-                        WriteLabelState("You can use this software only with CALRONOR TZ", Color.Red);
                         listDeviceConnected.Items.Clear();
                         listApps.Items.Clear();
                         listLogsFile.Items.Clear();
                         ADB.LastClient.Disconnect();
                         ADB.KillServer();
                         ADB.UpdateDeviceConnect();
+                        // Written after the disconnect, whose events set the label too.
+                        WriteLabelState("You can use this software only with CALRONOR TZ", Color.Red);
                     }
                     else
                     {
