@@ -42,20 +42,47 @@ namespace TouchzoneManageTool.Tests
             }
         };
 
+        static void Type(Form dialog, string text)
+        {
+            Label label = dialog.Controls.OfType<Label>().First(l => l.Text == "File name:");
+            dialog.Controls.OfType<ComboBox>().OrderBy(c => Math.Abs(c.Top - label.Top)).First().Text = text;
+            dialog.Controls.OfType<Button>().First(b => b.Text == "Open").PerformClick();
+        }
+
+        static bool IsOpenDialog(Form form) => form.Controls.OfType<Button>().Any(b => b.Text == "Open");
+
         /// <summary>
-        /// Types the file names in the open dialog and presses Open.
+        /// Goes to the file's folder in the open dialog, picks the file from the list it shows and
+        /// presses Open.
         /// </summary>
         public static Answer OpenFile(string file) => new Answer
         {
-            Takes = f => f.Controls.OfType<Button>().Any(b => b.Text == "Open"),
+            Takes = IsOpenDialog,
             Act = f =>
             {
+                f.Invoke(new Action(() => Type(f, System.IO.Path.GetDirectoryName(file))));
+                ListView list = f.Controls.OfType<ListView>().Single();
+                Func<ListViewItem> item = () => (ListViewItem)f.Invoke(new Func<ListViewItem>(() =>
+                    list.Items.Cast<ListViewItem>().FirstOrDefault(i => i.Text == System.IO.Path.GetFileName(file))));
+                Device.Wait(() => item() != null, 5000);
                 f.Invoke(new Action(() =>
                 {
-                    Label label = f.Controls.OfType<Label>().First(l => l.Text == "File name:");
-                    f.Controls.OfType<ComboBox>().OrderBy(c => Math.Abs(c.Top - label.Top)).First().Text = file;
+                    item().Selected = true;
                     f.Controls.OfType<Button>().First(b => b.Text == "Open").PerformClick();
                 }));
+                return "open " + file;
+            }
+        };
+
+        /// <summary>
+        /// Types the file's name in the open dialog and presses Open.
+        /// </summary>
+        public static Answer TypeFile(string file) => new Answer
+        {
+            Takes = IsOpenDialog,
+            Act = f =>
+            {
+                f.Invoke(new Action(() => Type(f, file)));
                 return "open " + file;
             }
         };

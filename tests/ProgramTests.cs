@@ -249,7 +249,7 @@ namespace TouchzoneManageTool.Tests
 
                     string text = Path.Combine(gui.Device.Folder, "demo.txt");
                     File.WriteAllText(text, "text");
-                    Assert.Contains("INSTALL_FAILED_INVALID_APK", gui.Click("btnBrowserInstallPacket_Click", Answer.OpenFile(text), Answer.Ok)[1]);
+                    Assert.Contains("INSTALL_FAILED_INVALID_APK", gui.Click("btnBrowserInstallPacket_Click", Answer.TypeFile(text), Answer.Ok)[1]);
                 }
             });
         }

@@ -864,7 +864,7 @@ namespace TouchzoneManageTool
                 {
                     case "/sdcard/Ringtones/":
 
-                        Filter = " Audio format|*.mp3, *.aac, *.obb";
+                        Filter = " Audio format|*.mp3;*.aac;*.obb";
 
 
 
