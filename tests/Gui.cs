@@ -143,6 +143,11 @@ namespace TouchzoneManageTool.Tests
             return (T)Form.Invoke(new Func<object>(() => typeof(FormMain).GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Form)));
         }
 
+        /// <summary>
+        /// The window takes clicks again once a job is done.
+        /// </summary>
+        public bool Enabled => (bool)Form.Invoke(new Func<bool>(() => Form.Enabled));
+
         public void OnUi(Action<FormMain> act)
         {
             Form.Invoke(new Action(() => act(Form)));

@@ -127,6 +127,7 @@ namespace TouchzoneManageTool.Tests
                     gui.OnUi(f => gui.Get<CheckBox>("ckBKShared").Checked = true);
                     Assert.Equal(new[] { "password", Properties.Resources.Backup_OK },
                         gui.Click("btnBackupSystem_Click", Answer.Password("pw"), Answer.Ok));
+                    Assert.True(gui.Enabled);
                     string backup = File.ReadAllText(HostPath(gui));
                     Assert.StartsWith("ANDROID BACKUP\n5\n0\nAES-256\n", backup);
                     Assert.Contains("touchzone_log.txt", backup);
@@ -188,6 +189,7 @@ namespace TouchzoneManageTool.Tests
                     Assert.Equal(new[] { "password", Properties.Resources.Backup_OK },
                         gui.Click("btnBackupSystem_Click", Answer.Password(""), Answer.Ok));
                     Assert.Contains("\"com.example.kiosk\"", File.ReadAllText(HostPath(gui)));
+                    Assert.True(gui.Enabled);
                 }
             });
         }
@@ -206,6 +208,7 @@ namespace TouchzoneManageTool.Tests
 
                     Assert.Equal(new[] { "open " + backup, "password", Properties.Resources.Restore_Succesfull },
                         gui.Click("btnRestore_Click", Answer.OpenFile(backup), Answer.Password(""), Answer.Yes));
+                    Assert.True(gui.Enabled);
                     Assert.Contains("\"com.example.kiosk\"", gui.Device.State);
                     Device.Wait(() => gui.Device.State.Contains("\"connected\": false"));
                 }

@@ -748,6 +748,8 @@ namespace TouchzoneManageTool
                         // method waits until that dialog closes.
                         c.ExecuteBackup(txtBackupRestore.Text, arg, pwd);
                         c.ShowDialog();
+                        // Under Mono, the dialog hiding itself before its message leaves this window disabled.
+                        this.Enabled = true;
                     }
                     else
                     {
@@ -764,6 +766,8 @@ namespace TouchzoneManageTool
                         c.ExecuteBackupApp(txtBackupRestore.Text, listApps.SelectedItem.ToString(), pwd);
 
                         c.ShowDialog();
+                        // Under Mono, the dialog hiding itself before its message leaves this window disabled.
+                        this.Enabled = true;
                     }
                     else if (listApps.SelectedItems.Count == 0)
                     {
@@ -794,6 +798,8 @@ namespace TouchzoneManageTool
                     FormConfirmBk c = new FormConfirmBk(ADB);
                     c.RestoreBackup(file, pwd);
                     c.ShowDialog();
+                    // Under Mono, the dialog hiding itself before its message leaves this window disabled.
+                    this.Enabled = true;
                 }
                 else
                 {
