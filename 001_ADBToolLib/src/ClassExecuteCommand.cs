@@ -128,9 +128,9 @@ namespace ADBToolLib
                 if (output != null) output.StandardError += e.Data + Environment.NewLine;
                 ErrorDataHandler?.Invoke(this, e);
             };
+            CommandStarted?.Invoke(cmd, "Started");
             process.BeginOutputReadLine();
             process.BeginErrorReadLine();
-            CommandStarted?.Invoke(cmd, "Started");
             new Thread(() =>
             {
                 // Waits for the end of the process and of its output.
