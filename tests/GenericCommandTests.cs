@@ -1,5 +1,6 @@
 using ADBToolLib;
 using System.Collections.Generic;
+using System.Net;
 using System.Threading;
 using System.Threading.Tasks;
 using Xunit;
@@ -36,6 +37,29 @@ namespace TouchzoneManageTool.Tests
             {
                 var command = new GenericCommand(new ClassExecuteCommand());
                 Assert.Null(command.GetCommandSync("sleep 5", 300));
+            });
+        }
+
+        [Fact(Timeout = 60000)]
+        public async Task GetCommandWithAnAddressSelectsTheDeviceAndLeavesTheArguments()
+        {
+            await Task.Run(() =>
+            {
+                using (var device = new Device())
+                {
+                    device.Connect();
+                    var command = new GenericCommand(new ClassExecuteCommand(device.WorkFolder));
+                    IPAddress address = IPAddress.Parse("127.0.0.1");
+                    Assert.Equal("adbd", command.GetCommandSync(address, 5555, "adb shell echo adbd").StandardOutput.Trim());
+
+                    var lines = new List<string>();
+                    var stopped = new ManualResetEvent(false);
+                    command.OutputDataHandler += (s, e) => { lock (lines) lines.Add(e.Data); };
+                    command.CommandStopped += (c, d) => stopped.Set();
+                    command.GetCommand(address, 5555, "adb shell echo adbd");
+                    Assert.True(stopped.WaitOne(10000));
+                    Assert.Equal(new[] { "adbd" }, lines);
+                }
             });
         }
 

@@ -71,6 +71,12 @@ namespace TouchzoneManageTool.Tests
                     Assert.Equal(new[] { "TZ00012345", "127.0.0.1:5555" }, usb.Select(o => o.idConnection));
                     Assert.Equal("TOUCHZONE", usb[0].model);
                     Assert.Equal(State.device, usb[0].GetDeviceSate());
+
+                    // One of two devices disconnects: the listeners get the one that remains.
+                    List<ClassADBClient> remaining = null;
+                    device.Server.EventUpdateDeviceConnected += (s, list) => remaining = list.ToList();
+                    Assert.True(usb[1].Disconnect());
+                    Assert.Equal(new[] { "TZ00012345" }, remaining.Select(o => o.idConnection));
                 }
             });
         }
@@ -95,6 +101,13 @@ namespace TouchzoneManageTool.Tests
                     Assert.Equal(OrientationL.vertical, client.GetOrientation().orientation);
                     Assert.Equal("TOUCHZONE", client.GetAllProperty()["ro.product.model"]);
                     Assert.Equal("TZ01-7.1.2", client.GetProperty("ro.build.id")["ro.build.id"]);
+                    Assert.Equal("1", client.GetPropertySingle("sys.navbar.disable"));
+                    // A value with colons stays whole; a longer name listed first is passed over.
+                    string fingerprint = "touchzone/touchzone:7.1.2/TZ01-7.1.2/1:user/release-keys";
+                    device.Edit("\"sys.navbar.disable\": \"1\"", "\"sys.navbar.disable\": \"1\", \"persist.sys.navbar.disable\": \"0\", \"ro.build.fingerprint\": \"" + fingerprint + "\"");
+                    Assert.Equal(fingerprint, client.GetAllProperty()["ro.build.fingerprint"]);
+                    Assert.Equal(fingerprint, client.GetProperty("ro.build.fingerprint")["ro.build.fingerprint"]);
+                    Assert.Equal(fingerprint, client.GetPropertySingle("ro.build.fingerprint"));
                     Assert.Equal("1", client.GetPropertySingle("sys.navbar.disable"));
                     Assert.Contains("Total RAM:", client.MeminfoBrief());
                     Assert.Contains("Data-Free:", client.Diskstats());

@@ -502,45 +502,45 @@ namespace ADBToolLib
         }
         public List<string> GetCalronorApp()
         {
+            var ListApp = new List<string>();
             try
             {
                 var resultCommand = GetCommandSync("adb -s " + idConnection + " shell \"pm list packages | grep eu.calronor.*\"");
-                ListThirdPartApp.Clear();
                 if (!String.IsNullOrEmpty(resultCommand.StandardOutput))
                 {
                     foreach (string pkg in resultCommand.StandardOutput.Split('\n').ToList())
                     {
                         if (pkg.Trim() != "")
                         {
-                            ListThirdPartApp.Add(pkg.Replace("package:", "").Replace("\n", "").Replace("\r", ""));
+                            ListApp.Add(pkg.Replace("package:", "").Replace("\n", "").Replace("\r", ""));
                         }
                     }
                 }
             }
             catch
             { }
-            return ListThirdPartApp;
+            return ListApp;
         }
         public List<string> GetSystemApp()
         {
+            var ListApp = new List<string>();
             try
             {
                 var resultCommand = GetCommandSync("adb -s " + idConnection + " shell \"pm list packages -s | grep -v com.android*  | grep -v com.example*  | grep -v android* | grep -v com.stresstest*\"");
-                ListThirdPartApp.Clear();
                 if (!String.IsNullOrEmpty(resultCommand.StandardOutput))
                 {
                     foreach (string pkg in resultCommand.StandardOutput.Split('\n').ToList())
                     {
                         if (pkg.Trim() != "")
                         {
-                            ListThirdPartApp.Add(pkg.Replace("package:", "").Replace("\n", "").Replace("\r", ""));
+                            ListApp.Add(pkg.Replace("package:", "").Replace("\n", "").Replace("\r", ""));
                         }
                     }
                 }
             }
             catch
             { }
-            return ListThirdPartApp;
+            return ListApp;
         }
         public List<string> GetThirdPartApp()
         {
@@ -567,24 +567,24 @@ namespace ADBToolLib
 
         public List<string> GetPackageInfo()
         {
+            var ListApp = new List<string>();
             try
             {
                 var resultCommand = GetCommandSync("adb -s " + idConnection + " shell \"dumpsys packages \"");
-                ListThirdPartApp.Clear();
                 if (!String.IsNullOrEmpty(resultCommand.StandardOutput))
                 {
                     foreach (string pkg in resultCommand.StandardOutput.Split('\n').ToList())
                     {
                         if (pkg.Trim() != "")
                         {
-                            ListThirdPartApp.Add(pkg.Replace("package:", "").Replace("\n", "").Replace("\r", ""));
+                            ListApp.Add(pkg.Replace("package:", "").Replace("\n", "").Replace("\r", ""));
                         }
                     }
                 }
             }
             catch
             { }
-            return ListThirdPartApp;
+            return ListApp;
         }
         public List<string> GetListFile(string option)
         {
@@ -926,7 +926,7 @@ namespace ADBToolLib
                     {
                         if (str.Trim() != "")
                         {
-                            string[] couple = str.Replace("[", "").Replace("]", "").Split(':');
+                            string[] couple = str.Replace("[", "").Replace("]", "").Split(new char[] { ':' }, 2);
                             if (couple.Length > 1)
                             {
                                 dic.Add(couple[0].Trim(), couple[1].Trim());
@@ -961,7 +961,7 @@ namespace ADBToolLib
                     {
                         if (str.Trim() != "")
                         {
-                            string[] couple = str.Replace("[", "").Replace("]", "").Split(':');
+                            string[] couple = str.Replace("[", "").Replace("]", "").Split(new char[] { ':' }, 2);
                             if (couple.Length > 1)
                             {
                                 dic.Add(couple[0].Trim(), couple[1].Trim());
@@ -995,7 +995,7 @@ namespace ADBToolLib
                     {
                         if (str.Trim() != "")
                         {
-                            string[] couple = str.Replace("[", "").Replace("]", "").Split(':');
+                            string[] couple = str.Replace("[", "").Replace("]", "").Split(new char[] { ':' }, 2);
                             if (couple.Length > 0)
                             {
                                 if (couple[0].Trim() == prop)
@@ -1008,7 +1008,7 @@ namespace ADBToolLib
                                 }
                                 else
                                 {
-                                    return "";
+                                    continue;
                                 }
                             }
                             else
@@ -1372,7 +1372,7 @@ namespace ADBToolLib
                 {
                     return "FAILURE";
                 }
-                if (indexStart < indexProcessComplete && indexStart < indexProcessComplete)
+                if (indexStart < indexProcessComplete && indexStart < indexPassComplete)
                 {
                     return resultCommand2.StandardOutput;
                 }
@@ -1426,7 +1426,7 @@ namespace ADBToolLib
                 {
                     return "FAILURE";
                 }
-                if (indexStart < indexProcessComplete && indexStart < indexProcessComplete)
+                if (indexStart < indexProcessComplete && indexStart < indexPassComplete)
                 {
                     return resultCommand2.StandardOutput;
                 }
@@ -1462,7 +1462,8 @@ namespace ADBToolLib
         }
         public String Restore(String FileName, bool KillMainService = false)
         {
-            this.KillMainService();
+            if (KillMainService)
+                this.KillMainService();
             var resultCommand = new List<string>();
             try
             {
@@ -1502,7 +1503,7 @@ namespace ADBToolLib
                 {
                     return "FAILURE";
                 }
-                if (indexStart < indexProcessComplete && indexStart < indexProcessComplete)
+                if (indexStart < indexProcessComplete && indexStart < indexPassComplete)
                 {
                     return resultCommand2.StandardOutput;
                 }
@@ -1533,7 +1534,6 @@ namespace ADBToolLib
                 }
                 else
                 {
-                    uptime = resultCommand.StandardOutput;
                     return resultCommand.StandardOutput;
                 }
             }

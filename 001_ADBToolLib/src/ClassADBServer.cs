@@ -60,14 +60,14 @@ namespace ADBToolLib
        
         private void Client_EventConnectionClient(object sender, ClassADBClient client, bool connection)
         {
-            // On disconnect the client is removed and the current id cleared; listeners get an
-            // empty list, not the remaining devices.
+            // On disconnect the client is removed and the current id cleared; listeners get the
+            // devices that remain.
             if (connection==false)
             {
                 ListDevicesConnected.RemoveAll(o => o.idConnection == client.idConnection);
                 this.LastId = null;
                 if (EventUpdateDeviceConnected != null)
-                    EventUpdateDeviceConnected(this, new List<ClassADBClient>());
+                    EventUpdateDeviceConnected(this, ListDevicesConnected);
             }
             else
             {
@@ -240,6 +240,7 @@ namespace ADBToolLib
                 foreach (var varProcess in Process.GetProcessesByName("adb"))
                 {
                     varProcess.Kill();
+                    varProcess.Dispose();
                 }
                 this.LastId = null;
                               

@@ -50,9 +50,9 @@ namespace ADBToolLib
         public void GetCommand(System.Net.IPAddress addr, int port, string cmd)
         {
             string str_addr = $"{addr.ToString()}:{port.ToString()}";
-            // Every "adb" in the command text is replaced, including ones inside arguments or
-            // paths, not only the leading program name.
-            cmd = cmd.Replace("adb", $"adb -s {str_addr}");
+            // Only the first "adb", the program name, gets the device selector; arguments and
+            // paths stay as they are.
+            cmd = new System.Text.RegularExpressions.Regex("adb").Replace(cmd, $"adb -s {str_addr}", 1);
             ExecuteCommand.StartCommandAsync(cmd);
         }
 
@@ -73,7 +73,7 @@ namespace ADBToolLib
             {
                 // The address string is built outside the try, so a null addr throws instead of
                 // returning null.
-                cmd = cmd.Replace("adb", $"adb -s {str_addr}");
+                cmd = new System.Text.RegularExpressions.Regex("adb").Replace(cmd, $"adb -s {str_addr}", 1);
                 return ExecuteCommand.StartCommandReadOutputSync(cmd, timeout_ms);
             }
             catch
