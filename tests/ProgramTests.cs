@@ -190,6 +190,17 @@ namespace TouchzoneManageTool.Tests
                         gui.Click("btnBackupSystem_Click", Answer.Password(""), Answer.Ok));
                     Assert.Contains("\"com.example.kiosk\"", File.ReadAllText(HostPath(gui)));
                     Assert.True(gui.Enabled);
+
+                    // A prompt denied on the device ends in the error message.
+                    gui.OnUi(f => gui.Get<ListBox>("listApps").SelectedIndex = 1);
+                    Answer deny = Answer.OnDevice(() =>
+                    {
+                        Device.Wait(() => gui.Device.State.Contains("\"prompt\": {"));
+                        gui.Device.Shell("input tap 100 1200");
+                    });
+                    Assert.Equal(new[] { "Yes", "password", "device", Properties.Resources.Error_Backup },
+                        gui.Click("btnBackupSystem_Click", Answer.Yes, Answer.Password(""), deny, Answer.Ok).Select(o => o.StartsWith("The backup or restore process") ? "Yes" : o));
+                    Assert.False(File.Exists(HostPath(gui)));
                 }
             });
         }
@@ -300,22 +311,35 @@ namespace TouchzoneManageTool.Tests
         [Fact(Timeout = 120000)]
         public async Task P11MirrorShowsTheScreenAndAClickTapsTheDevice()
         {
-            await Task.Run(() =>
+            // As under a debugger on Windows: a control touched from another thread throws.
+            Control.CheckForIllegalCrossThreadCalls = true;
+            try
             {
-                using (var gui = new Gui())
+                await Task.Run(() =>
                 {
-                    Connect(gui);
-                    PictureBox screen = gui.Get<PictureBox>("pbScreen");
-                    Device.Wait(() => (bool)gui.Form.Invoke(new Func<bool>(() => screen.Image != null)));
-                    Assert.Equal(new Size(1280, 800), (Size)gui.Form.Invoke(new Func<object>(() => screen.Image.Size)));
-                    gui.OnUi(f => typeof(FormMain).GetMethod("pbScreen_MouseClick", BindingFlags.NonPublic | BindingFlags.Instance)
-                        .Invoke(f, new object[] { screen, new MouseEventArgs(MouseButtons.Left, 1, 109, 175, 0) }));
-                    // The click maps to device pixels through the box's height: 800 x 1280 on a
-                    // box 350 high makes (109, 175) the tap (400, 640).
-                    int dx = 800 * (int)gui.Form.Invoke(new Func<object>(() => screen.Height)) / 1280;
-                    Assert.Contains("\"tap " + 109 * 800 / dx + " 640\"", gui.Device.State);
-                }
-            });
+                    using (var gui = new Gui())
+                    {
+                        Connect(gui);
+                        PictureBox screen = gui.Get<PictureBox>("pbScreen");
+                        Device.Wait(() => (bool)gui.Form.Invoke(new Func<bool>(() => screen.Image != null)));
+                        Image first = (Image)gui.Form.Invoke(new Func<object>(() => screen.Image));
+                        Assert.Equal(new Size(1280, 800), first.Size);
+                        // The next capture replaces the image, and the one it replaces is released.
+                        Device.Wait(() => (bool)gui.Form.Invoke(new Func<bool>(() => screen.Image != first)));
+                        Assert.Throws<ArgumentException>(() => first.Width);
+                        gui.OnUi(f => typeof(FormMain).GetMethod("pbScreen_MouseClick", BindingFlags.NonPublic | BindingFlags.Instance)
+                            .Invoke(f, new object[] { screen, new MouseEventArgs(MouseButtons.Left, 1, 109, 175, 0) }));
+                        // The image is stretched over the box: 800 x 1280 on the 205 x 350 box makes
+                        // (109, 175) the tap (425, 640).
+                        int width = (int)gui.Form.Invoke(new Func<object>(() => screen.Width));
+                        Assert.Contains("\"tap " + 109 * 800 / width + " 640\"", gui.Device.State);
+                    }
+                });
+            }
+            finally
+            {
+                Control.CheckForIllegalCrossThreadCalls = false;
+            }
         }
 
         [Fact(Timeout = 120000)]

@@ -56,7 +56,12 @@ namespace TouchzoneManageTool
             FileName = filename;
             BackupSystemProcess = new Thread(delegate ()
             {
-                ADB.LastClient.BackupApp(filename, appname);
+                // Only the exact string "FAILURE" counts as an error; a cancel or crash flag set
+                // meanwhile stays.
+                if (ADB.LastClient.BackupApp(filename, appname) == "FAILURE")
+                {
+                    Error = true;
+                }
             })
             {
                 IsBackground = true
@@ -69,8 +74,8 @@ namespace TouchzoneManageTool
                 TapConfirmBackup(DelayConfim, 3, true, password);
 
                 // Runs while the transfer thread is alive. It stops early when the client is gone,
-                // disconnected, or the confirmation app has exited, and only a crash dialog marks
-                // the run as failed.
+                // disconnected, or the confirmation app has exited; a crash dialog marks the run as
+                // failed.
                 while (BackupSystemProcess.IsAlive)
                 {
                     this.UpdateLabelSize(filename);
@@ -102,8 +107,12 @@ namespace TouchzoneManageTool
                     }
                     Thread.Sleep(100);
                 }
-                // In this method Error is only set by the crash check or the cancel button,
-                // because BackupApp's result is not inspected.
+                // Unless a crash or the cancel button already decided, the command's own result
+                // decides: it may still be running after the confirmation app has gone.
+                if (!Error)
+                {
+                    BackupSystemProcess.Join();
+                }
                 if (Error)
                 {
                     // The form is hidden first because the message box is shown on this worker
@@ -186,13 +195,9 @@ namespace TouchzoneManageTool
             BackupSystemProcess = new Thread(delegate ()
             {
                 string result = ADB.LastClient.Backup(filename, option);
-                // Only the exact string "FAILURE" counts as an error; any other result, including
-                // an empty one, is taken as success.
-                if (result != "FAILURE")
-                {
-                    Error = false;
-                }
-                else
+                // Only the exact string "FAILURE" counts as an error; a cancel or crash flag set
+                // meanwhile stays.
+                if (result == "FAILURE")
                 {
                     Error = true;
                 }
@@ -235,6 +240,12 @@ namespace TouchzoneManageTool
                     }
                     Thread.Sleep(500);
                 }
+                // Unless a crash or the cancel button already decided, the command's own result
+                // decides: it may still be running after the confirmation app has gone.
+                if (!Error)
+                {
+                    BackupSystemProcess.Join();
+                }
                 if (Error)
                 {
                     this.HideAsync();
@@ -262,9 +273,9 @@ namespace TouchzoneManageTool
             // Worker threads take the calling thread's culture so resource strings and number
             // formatting match the UI.
             BackupSystemProcess.CurrentCulture = Thread.CurrentThread.CurrentCulture;
-            BackupSystemProcess.CurrentUICulture = Thread.CurrentThread.CurrentCulture;
+            BackupSystemProcess.CurrentUICulture = Thread.CurrentThread.CurrentUICulture;
             BackupSystemTask_check.CurrentCulture = Thread.CurrentThread.CurrentCulture;
-            BackupSystemTask_check.CurrentUICulture = Thread.CurrentThread.CurrentCulture;
+            BackupSystemTask_check.CurrentUICulture = Thread.CurrentThread.CurrentUICulture;
             BackupSystemTask_check.Start();
         }
 
@@ -279,11 +290,8 @@ namespace TouchzoneManageTool
             RestoreProcess = new Thread(delegate ()
             {
                 string result = ADB.LastClient.Restore(filename,true);
-                if (result != "FAILURE")
-                {
-                    Error = false;
-                }
-                else
+                // A cancel or crash flag set meanwhile stays.
+                if (result == "FAILURE")
                 {
                     Error = true;
                 }
@@ -341,6 +349,10 @@ namespace TouchzoneManageTool
                         break;
                     }
                     Thread.Sleep(250);
+                }
+                if (!Error)
+                {
+                    RestoreProcess.Join();
                 }
                 if (Error)
                 {

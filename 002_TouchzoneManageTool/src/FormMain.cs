@@ -412,9 +412,11 @@ namespace TouchzoneManageTool
 
             if (ADB.ListDevicesConnected.Count > 0)
             {
-                for (int i = 0; i < ADB.ListDevicesConnected.Count; i++)
+                // A disconnect takes the device off the server's list, so the loop walks a copy.
+                List<ClassADBClient> connected = ADB.ListDevicesConnected.ToList();
+                for (int i = 0; i < connected.Count; i++)
                 {
-                    ClassADBClient lc = ADB.ListDevicesConnected[0];
+                    ClassADBClient lc = connected[i];
                     WriteLabelState("Disconnect  " + lc.idConnection + "... \nWait few second... ", Color.Blue);
                     // A failed disconnect stops the loop and falls back to killing the server.
                     if (!lc.Disconnect())
@@ -671,14 +673,17 @@ namespace TouchzoneManageTool
             if (tabApps.SelectedIndex == 0)
             {
                 fd = FolderDialog(Settings.Default.LastBackupSystem);
-                Settings.Default.LastBackupSystem = fd;
+                // A cancelled dialog gives "" and keeps the remembered folder.
+                if (fd != "")
+                    Settings.Default.LastBackupSystem = fd;
                 Settings.Default.Save();
 
             }
             if (tabApps.SelectedIndex == 1)
             {
                 fd = FolderDialog(Settings.Default.LastBackupApp);
-                Settings.Default.LastBackupApp = fd;
+                if (fd != "")
+                    Settings.Default.LastBackupApp = fd;
                 Settings.Default.Save();
 
             }
@@ -824,12 +829,12 @@ namespace TouchzoneManageTool
                     List<string> listFolder = ADB.LastClient.ListFolder("/sdcard");
                     if (listFolder.Count > 0)
                     {
-                        if (listFolder.FindIndex(o => o == "/sdcard/Ringtones/") > 0)
+                        if (listFolder.FindIndex(o => o == "/sdcard/Ringtones/") >= 0)
                         {
                             cbsdFolder.Items.Add("/sdcard/Ringtones/");
 
                         }
-                        if (listFolder.FindIndex(o => o == "/sdcard/Pictures/") > 0)
+                        if (listFolder.FindIndex(o => o == "/sdcard/Pictures/") >= 0)
                         {
                             cbsdFolder.Items.Add("/sdcard/Pictures/");
                         }
@@ -936,6 +941,7 @@ namespace TouchzoneManageTool
                         else
                         {
                             MessageBox.Show("Error to send file", "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                            dicUplload.Add(item, "ERROR");
                         }
 
                     }
@@ -1221,18 +1227,32 @@ namespace TouchzoneManageTool
                     ADB.LastClient.GetScreenshot(path);
                     if (File.Exists(path))
                     {
-                        Image img = Image.FromFile(path);
-                        // pbScreen is the portrait box (205x350), so the capture is turned 90
-                        // degrees for it.
-                        img.RotateFlip(RotateFlipType.Rotate90FlipNone);
-                        this.pbScreen.SizeMode = PictureBoxSizeMode.StretchImage;
-                        this.pbScreen.Image = img;
-                        // A clone turned back by 270 degrees ends a full 360 degrees from the
-                        // capture, so pbScreenH shows it in its original orientation.
-                        Image imgClock = (Image)img.Clone();
-                        imgClock.RotateFlip(RotateFlipType.Rotate270FlipNone);
-                        this.pbScreenH.SizeMode = PictureBoxSizeMode.StretchImage;
-                        this.pbScreenH.Image = imgClock;
+                        Image img;
+                        // A copy, so the file is not held open and the next capture can overwrite it.
+                        using (Image capture = Image.FromFile(path))
+                        {
+                            img = new Bitmap(capture);
+                        }
+                        // The boxes belong to the UI thread; the images they showed before are
+                        // released once replaced.
+                        this.Invoke(new MethodInvoker(() =>
+                        {
+                            Image shown = this.pbScreen.Image;
+                            Image shownH = this.pbScreenH.Image;
+                            // pbScreen is the portrait box (205x350), so the capture is turned 90
+                            // degrees for it.
+                            img.RotateFlip(RotateFlipType.Rotate90FlipNone);
+                            this.pbScreen.SizeMode = PictureBoxSizeMode.StretchImage;
+                            this.pbScreen.Image = img;
+                            // A clone turned back by 270 degrees ends a full 360 degrees from the
+                            // capture, so pbScreenH shows it in its original orientation.
+                            Image imgClock = (Image)img.Clone();
+                            imgClock.RotateFlip(RotateFlipType.Rotate270FlipNone);
+                            this.pbScreenH.SizeMode = PictureBoxSizeMode.StretchImage;
+                            this.pbScreenH.Image = imgClock;
+                            shown?.Dispose();
+                            shownH?.Dispose();
+                        }));
                     }
                     ScreenInDownload = false;
                 }
@@ -1244,17 +1264,16 @@ namespace TouchzoneManageTool
         }
 
         /// <summary>
-        /// Maps a click on the mirror to device pixels. dx is the width the image would have at the
-        /// box height with the device aspect ratio, and dy matches the 350 px height of pbScreen in
-        /// the designer. For example, with resolution 800x1280 and box height 350, dx =
-        /// 800*350/1280 = 218, so a click at (109,175) becomes (109*800/218, 175*1280/350) =
-        /// (400,640). Integer division truncates at every step.
+        /// Maps a click on the mirror to device pixels. The image is stretched over the box, so dx
+        /// is the box width, and dy matches the 350 px height of pbScreen in the designer. For
+        /// example, with resolution 800x1280 and the 205x350 box, a click at (109,175) becomes
+        /// (109*800/205, 175*1280/350) = (425,640). Integer division truncates at every step.
         /// </summary>
         private void pbScreen_MouseClick(object sender, MouseEventArgs e)
         {
             int width = ADB.LastClient.resolution.Width;
             int height = ADB.LastClient.resolution.Height;
-            int dx = (width * pbScreen.Height) / height;
+            int dx = pbScreen.Width;
             int dy = 350;
             int x = e.X;
             int y = e.Y;
@@ -1265,7 +1284,8 @@ namespace TouchzoneManageTool
         }
 
         /// <summary>
-        /// Uses the same formula and constants as pbScreen_MouseClick, including pbScreen.Height.
+        /// pbScreenH is 350 px wide: dx, computed from pbScreen.Height (350), spreads x over the
+        /// device's long side, and dy is 350 as in pbScreen_MouseClick.
         /// </summary>
         private void pbScreenH_MouseClick(object sender, MouseEventArgs e)
         {
