@@ -12,11 +12,11 @@ namespace ADBToolLib
 {
     public class ClassADBClient : GenericCommand
     {
-        // device properity
+        // device property
 
         public CalronorDevice Device { get; private set; }
 
-        // install properiti
+        // install properties
         public ClassADBInstallPackage InstallPackage { get; private set; }
         public event ClassADBInstallPackage.InstallAppHandler EventInstallApp;
         public event ClassExecuteCommand.ExecuteCommandStartedHandler EventInstallCommandStarted;
@@ -345,8 +345,8 @@ namespace ADBToolLib
             {
                 var PckGroup = new List<AppInformation>();
                 var pkgs = new List<string>();
-                pkgs.AddRange(GetThirdPartApp().ToArray());
-                pkgs.AddRange(GetCalronorApp().ToArray());
+                pkgs.AddRange(GetThirdPartApp());
+                pkgs.AddRange(GetCalronorApp());
                 foreach (string p in pkgs)
                 {
                     PckGroup.Add(GetInformationApp(p));
@@ -397,8 +397,7 @@ namespace ADBToolLib
         {
             try
             {
-                string netstat = "netstat";
-                string Command = "adb -s " + idConnection + " exec-out \"" + netstat + "\" ";
+                string Command = "adb -s " + idConnection + " exec-out \"netstat\" ";
                 var outCommand = GetCommandSync(Command);
                 if (outCommand.StandardError != "")
                 {
@@ -416,11 +415,11 @@ namespace ADBToolLib
             string mac = "n.d.";
             try
             {
-                List<string> er = ifconfig.Split(' ').ToList();
-                int index = er.FindIndex(o => o == "HWaddr");
+                List<string> words = ifconfig.Split(' ').ToList();
+                int index = words.FindIndex(o => o == "HWaddr");
                 if (index > 0)
                 {
-                    mac = er[++index];
+                    mac = words[++index];
                     Regex responseOk = new Regex("^([0-9A-Fa-f]{2}[:-]){5}([0-9A-Fa-f]{2})$", RegexOptions.IgnoreCase);
                     Match m = responseOk.Match(mac);
                     if (!m.Success)
@@ -438,11 +437,11 @@ namespace ADBToolLib
             string mask = "n.d.";
             try
             {
-                List<string> er = ifconfig.Split(' ').ToList();
-                int index = er.FindIndex(o => o.StartsWith("Mask:"));
+                List<string> words = ifconfig.Split(' ').ToList();
+                int index = words.FindIndex(o => o.StartsWith("Mask:"));
                 if (index > 0)
                 {
-                    mask = er[index];
+                    mask = words[index];
                     mask = mask.Replace("Mask:", "");
                     Regex responseOk = new Regex(@"^(^(((255\.){3}(255|254|252|248|240|224|192|128|0+))|((255\.){2}(255|254|252|248|240|224|192|128|0+)\.0)|((255\.)(255|254|252|248|240|224|192|128|0+)(\.0+){2})|((255|254|252|248|240|224|192|128|0+)(\.0+){3}))$)$", RegexOptions.IgnoreCase);
                     Match m = responseOk.Match(mask);
@@ -460,8 +459,7 @@ namespace ADBToolLib
         {
             try
             {
-                string netstat = "busybox ifconfig";
-                string Command = "adb -s " + idConnection + " exec-out \"" + netstat + "\" ";
+                string Command = "adb -s " + idConnection + " exec-out \"busybox ifconfig\" ";
                 var outCommand = GetCommandSync(Command);
                 if (outCommand.StandardError != "")
                 {
@@ -740,15 +738,15 @@ namespace ADBToolLib
             {
                 string Command = "adb -s " + idConnection + " shell wm size";
                 var resultCommand = ExecuteCommand.StartCommandReadOutputSync(Command);
-                string Success = resultCommand.StandardOutput.Replace("Physical size: ", "").Replace("\n", "").Replace("\r", "");
+                string size = resultCommand.StandardOutput.Replace("Physical size: ", "").Replace("\n", "").Replace("\r", "");
                 Regex responseOk = new Regex("\\d{0,4}x\\d{0,4}", RegexOptions.IgnoreCase);
-                Match m = responseOk.Match(Success);
+                Match m = responseOk.Match(size);
 
                 if (m.Success)
                 {
-                    string[] vmSucc = Success.Split('x');
+                    string[] sides = size.Split('x');
                     int ResX = 0; int ResY = 0;
-                    if (vmSucc.Count() == 2 && Int32.TryParse(vmSucc[0], out ResX) && Int32.TryParse(vmSucc[1], out ResY))
+                    if (sides.Length == 2 && Int32.TryParse(sides[0], out ResX) && Int32.TryParse(sides[1], out ResY))
                     {
                         this.resolution = new Size(ResX, ResY);
                         return new Size(ResX, ResY);
@@ -786,10 +784,10 @@ namespace ADBToolLib
             {
                 var command = "\"(dumpsys usb | grep -o 'eGalaxTouch EXC........'|| dumpsys input | grep -c SITRONIX) | busybox cut -d'-' -f 2 | busybox sed -r 's/743/7/' | busybox sed -r 's/441/10/' | busybox sed -r 's/754/10/' | busybox sed -r 's/781/10/'| busybox sed -r 's/768/15/' | busybox sed -r 's/453/15/' | busybox sed -r 's/78B/19/' | busybox sed -r 's/75D/19/' | busybox sed -r 's/454/19/' | busybox sed -r 's/3/7/'\"";
                 var resultCommand = ExecuteCommand.StartCommandReadOutputSync("adb -s " + idConnection + " shell " + command);
-                string Success = resultCommand.StandardOutput.Replace("Physical size: ", "").Replace("\n", "").Replace("\r", "");
+                string inches = resultCommand.StandardOutput.Replace("Physical size: ", "").Replace("\n", "").Replace("\r", "");
 
                 int size = 0;
-                if (Int32.TryParse(Success, out size))
+                if (Int32.TryParse(inches, out size))
                 {
                     displaySize = size;
                     return size;
@@ -824,7 +822,7 @@ namespace ADBToolLib
             try
             {
                 string Command = "settings put global adb_enabled 0";
-                var resultCommand = GetCommandSync("adb -s " + idConnection + " shell \"" + Command + "\"");
+                GetCommandSync("adb -s " + idConnection + " shell \"" + Command + "\"");
             }
             catch
             { }
@@ -876,9 +874,9 @@ namespace ADBToolLib
             {
                 string Command = "adb -s " + idConnection + "  shell wm density ";
                 var resultCommand = ExecuteCommand.StartCommandReadOutputSync(Command);
-                string Success = resultCommand.StandardOutput.Replace("Physical density: ", "").Replace("\n", "").Replace("\r", "");
+                string density = resultCommand.StandardOutput.Replace("Physical density: ", "").Replace("\n", "").Replace("\r", "");
                 int dpi = 0;
-                if (Int32.TryParse(Success, out dpi))
+                if (Int32.TryParse(density, out dpi))
                 {
                     return dpi;
                 }
@@ -1093,14 +1091,14 @@ namespace ADBToolLib
                         {
                             return result.StandardError;
                         }
-                        string Success = resultCommand[resultCommand.Count - 1];
+                        string lastLine = resultCommand[resultCommand.Count - 1];
 
-                        if (Success.ToUpper().StartsWith("FAILURE"))
+                        if (lastLine.ToUpper().StartsWith("FAILURE"))
                         {
-                            return Success;
+                            return lastLine;
                         }
                         Regex responseOk = new Regex(@"success", RegexOptions.IgnoreCase);
-                        Match m = responseOk.Match(Success);
+                        Match m = responseOk.Match(lastLine);
                         if (m.Success)
                         {
                             return "SUCCESS";
@@ -1145,13 +1143,13 @@ namespace ADBToolLib
                 {
                     return result.StandardError;
                 }
-                string Success = resultCommand[resultCommand.Count - 1];
-                if (Success.ToUpper().StartsWith("FAILURE"))
+                string lastLine = resultCommand[resultCommand.Count - 1];
+                if (lastLine.ToUpper().StartsWith("FAILURE"))
                 {
-                    return Success;
+                    return lastLine;
                 }
                 Regex responseOk = new Regex(@"success", RegexOptions.IgnoreCase);
-                Match m = responseOk.Match(Success);
+                Match m = responseOk.Match(lastLine);
                 if (m.Success)
                 {
                     return "SUCCESS";
@@ -1205,7 +1203,6 @@ namespace ADBToolLib
         }
         public String UploadFile(List<string> srcFileName, string dstFolder)
         {
-            var lst_output = new List<string>();
             try
             {
                 FileTransferPackage.Upload(srcFileName, dstFolder);
@@ -1244,11 +1241,11 @@ namespace ADBToolLib
                 else
                 {
                     string Command = "adb -s " + idConnection + " pull \"" + srcFileName + "\" \"" + dstFileName + "\"";
-                    resultCommand = ExecuteCommand.StartCommandReadOutputSync(Command).StandardOutput.Replace("\r", "").Split('\n').ToList(); ;
+                    resultCommand = ExecuteCommand.StartCommandReadOutputSync(Command).StandardOutput.Replace("\r", "").Split('\n').ToList();
                     resultCommand.RemoveAll(o => o == "");
-                    string Success = resultCommand[resultCommand.Count - 1];
+                    string lastLine = resultCommand[resultCommand.Count - 1];
                     string Expected = "[100%] " + srcFileName;
-                    if (Success.Trim().ToUpper() == Expected.Trim().ToUpper())
+                    if (lastLine.Trim().ToUpper() == Expected.Trim().ToUpper())
                     {
                         return "SUCCESS";
                     }
@@ -1303,13 +1300,12 @@ namespace ADBToolLib
             try
             {
                 string getstamp = "adb -s " + idConnection + " shell logcat -t 1 -v time";
-                var resultCommandGetStamp = ExecuteCommand.StartCommandReadOutputSync(getstamp);
-                var resultCommandGetStamp2 = new List<string>();
-                resultCommandGetStamp2 = resultCommandGetStamp.StandardOutput.Replace("\r", "").Split('\n').ToList();
-                resultCommandGetStamp2.RemoveAll(o => o.Trim() == "");
-                resultCommandGetStamp2.RemoveAll(o => o == "--------- beginning of main");
-                resultCommandGetStamp2.RemoveAll(o => o == "--------- beginning of system");
-                var stampSplit = resultCommandGetStamp2[0].Split(' ');
+                var stampOutput = ExecuteCommand.StartCommandReadOutputSync(getstamp);
+                var stampLines = stampOutput.StandardOutput.Replace("\r", "").Split('\n').ToList();
+                stampLines.RemoveAll(o => o.Trim() == "");
+                stampLines.RemoveAll(o => o == "--------- beginning of main");
+                stampLines.RemoveAll(o => o == "--------- beginning of system");
+                var stampSplit = stampLines[0].Split(' ');
                 timeStamp = stampSplit[0] + " " + stampSplit[1];
                 Regex responseOk = new Regex(@"^([0-9]$|^[0-1][0-2]|^[0][0-9])-([0-9]$|[0-2][0-9]$|[0-3][0-9]) ([01][0-9]|2[0-3]|[1-9]):([0-5][0-9]|[0-9]):([0-5][0-9]|[0-9]).([0-9][0-9][0-9])", RegexOptions.IgnoreCase);
                 Match m = responseOk.Match(timeStamp);
@@ -1327,7 +1323,6 @@ namespace ADBToolLib
         {
             KillMainService();
             this.GoToHome(false);
-            var resultCommand = new List<string>();
             try
             {
                 // Options <packages>
@@ -1344,9 +1339,7 @@ namespace ADBToolLib
                     return "FAILURE";
                 }
                 string Command = "adb -s " + idConnection + " backup " + option + " -f \"" + FileName + "\"";
-                var resultCommand2 = ExecuteCommand.StartCommandReadOutputSync(Command);
-                var resultCommand2_2 = resultCommand2.StandardOutput.Replace("\r", "").Split('\n').ToList();
-                resultCommand2_2.RemoveAll(o => o == "");
+                var backupOutput = ExecuteCommand.StartCommandReadOutputSync(Command);
 
                 string logcat;
                 if (endTimestamp != "")
@@ -1357,16 +1350,15 @@ namespace ADBToolLib
                 {
                     logcat = "adb -s " + idConnection + " shell \" logcat -t  500 -s BackupManagerService:D  | busybox grep -e 'Beginning full backup...' -e 'Full backup processing complete.' -e 'Full backup pass complete.'\"";
                 }
-                var resultCommand3 = ExecuteCommand.StartCommandReadOutputSync(logcat);
-                var resultCommand4 = new List<string>();
-                resultCommand4 = resultCommand3.StandardOutput.Replace("\r", "").Split('\n').ToList();
-                resultCommand4.RemoveAll(o => o.Trim() == "");
-                resultCommand4.RemoveAll(o => o == "--------- beginning of main");
-                resultCommand4.RemoveAll(o => o == "--------- beginning of system");
+                var logcatOutput = ExecuteCommand.StartCommandReadOutputSync(logcat);
+                var logLines = logcatOutput.StandardOutput.Replace("\r", "").Split('\n').ToList();
+                logLines.RemoveAll(o => o.Trim() == "");
+                logLines.RemoveAll(o => o == "--------- beginning of main");
+                logLines.RemoveAll(o => o == "--------- beginning of system");
 
-                int indexStart = resultCommand4.FindIndex(o => o.Contains("Beginning full backup..."));
-                int indexProcessComplete = resultCommand4.FindIndex(o => o.Contains("Full backup processing complete."));
-                int indexPassComplete = resultCommand4.FindIndex(o => o.Contains("Full backup pass complete."));
+                int indexStart = logLines.FindIndex(o => o.Contains("Beginning full backup..."));
+                int indexProcessComplete = logLines.FindIndex(o => o.Contains("Full backup processing complete."));
+                int indexPassComplete = logLines.FindIndex(o => o.Contains("Full backup pass complete."));
 
                 if (indexStart < 0 || indexProcessComplete < 0 || indexPassComplete < 0)
                 {
@@ -1374,7 +1366,7 @@ namespace ADBToolLib
                 }
                 if (indexStart < indexProcessComplete && indexStart < indexPassComplete)
                 {
-                    return resultCommand2.StandardOutput;
+                    return backupOutput.StandardOutput;
                 }
                 else
                 {
@@ -1389,7 +1381,6 @@ namespace ADBToolLib
         public String BackupApp(String FileName, string AppName)
         {
             KillMainService();
-            var resultCommand = new List<string>();
             try
             {
                 var endTimestamp = getTimestampLogcat();
@@ -1398,9 +1389,7 @@ namespace ADBToolLib
                     return "FAILURE";
                 }
                 string Command = "adb -s " + idConnection + " backup -apk " + AppName + " -f \"" + FileName + "\"";
-                var resultCommand2 = ExecuteCommand.StartCommandReadOutputSync(Command);
-                var resultCommand2_2 = resultCommand2.StandardOutput.Replace("\r", "").Split('\n').ToList();
-                resultCommand2_2.RemoveAll(o => o == "");
+                var backupOutput = ExecuteCommand.StartCommandReadOutputSync(Command);
 
                 string logcat = "";
                 if (endTimestamp != "")
@@ -1411,16 +1400,15 @@ namespace ADBToolLib
                 {
                     logcat = "adb -s " + idConnection + " shell \" logcat -t  500 -s BackupManagerService:D | busybox grep -e 'Beginning full backup...' -e 'Full backup processing complete.' -e 'Full backup pass complete.'\"";
                 }
-                var resultCommand3 = ExecuteCommand.StartCommandReadOutputSync(logcat);
-                var resultCommand4 = new List<string>();
-                resultCommand4 = resultCommand3.StandardOutput.Replace("\r", "").Split('\n').ToList();
-                resultCommand4.RemoveAll(o => o.Trim() == "");
-                resultCommand4.RemoveAll(o => o == "--------- beginning of main");
-                resultCommand4.RemoveAll(o => o == "--------- beginning of system");
+                var logcatOutput = ExecuteCommand.StartCommandReadOutputSync(logcat);
+                var logLines = logcatOutput.StandardOutput.Replace("\r", "").Split('\n').ToList();
+                logLines.RemoveAll(o => o.Trim() == "");
+                logLines.RemoveAll(o => o == "--------- beginning of main");
+                logLines.RemoveAll(o => o == "--------- beginning of system");
 
-                int indexStart = resultCommand4.FindIndex(o => o.Contains("Beginning full backup..."));
-                int indexProcessComplete = resultCommand4.FindIndex(o => o.Contains("Full backup processing complete."));
-                int indexPassComplete = resultCommand4.FindIndex(o => o.Contains("Full backup pass complete."));
+                int indexStart = logLines.FindIndex(o => o.Contains("Beginning full backup..."));
+                int indexProcessComplete = logLines.FindIndex(o => o.Contains("Full backup processing complete."));
+                int indexPassComplete = logLines.FindIndex(o => o.Contains("Full backup pass complete."));
 
                 if (indexStart < 0 || indexProcessComplete < 0 || indexPassComplete < 0)
                 {
@@ -1428,7 +1416,7 @@ namespace ADBToolLib
                 }
                 if (indexStart < indexProcessComplete && indexStart < indexPassComplete)
                 {
-                    return resultCommand2.StandardOutput;
+                    return backupOutput.StandardOutput;
                 }
                 else
                 {
@@ -1442,16 +1430,11 @@ namespace ADBToolLib
         }
         public String KillMainService()
         {
-            var resultCommand = new List<string>();
             try
             {
                 // Chiusura Kill of the main service usefull for backup  
                 String Command = "adb -s " + idConnection + "  exec-out \"ps | grep -v root | grep -v system | grep -v \"android.\" | grep -v radio | grep -v \"com.google.\" | grep -v \"com.lge.\" | grep -v shell | grep -v NAME | busybox awk '{print $NF}' | tr '\r' ' ' | xargs am force-stop\"";
-                var resultCommand1 = ExecuteCommand.StartCommandReadOutputSync(Command);
-                var resultCommand2 = new List<string>();
-
-                resultCommand2 = resultCommand1.StandardOutput.Replace("\r", "").Split('\n').ToList();
-                resultCommand2.RemoveAll(o => o == "");
+                ExecuteCommand.StartCommandReadOutputSync(Command);
                 return "SUCCESS";
             }
             catch
@@ -1464,7 +1447,6 @@ namespace ADBToolLib
         {
             if (KillMainService)
                 this.KillMainService();
-            var resultCommand = new List<string>();
             try
             {
                 var endTimestamp = getTimestampLogcat();
@@ -1474,9 +1456,7 @@ namespace ADBToolLib
                 }
 
                 string Command = "adb -s " + idConnection + " restore \"" + FileName + "\"";
-                var resultCommand2 = ExecuteCommand.StartCommandReadOutputSync(Command);
-                var resultCommand2_2 = resultCommand2.StandardOutput.Replace("\r", "").Split('\n').ToList();
-                resultCommand2_2.RemoveAll(o => o == "");
+                var restoreOutput = ExecuteCommand.StartCommandReadOutputSync(Command);
 
                 string logcat = "";
                 if (endTimestamp != "")
@@ -1487,17 +1467,15 @@ namespace ADBToolLib
                 {
                     logcat = "adb -s " + idConnection + " shell \" logcat -t  500 -s BackupManagerService:D  | busybox grep -e 'Beginning full restore...' -e 'Full restore processing complete.' -e 'Full restore pass complete.'\"";
                 }
-                var resultCommand3 = ExecuteCommand.StartCommandReadOutputSync(logcat);
-                var resultCommand4 = new List<string>();
+                var logcatOutput = ExecuteCommand.StartCommandReadOutputSync(logcat);
+                var logLines = logcatOutput.StandardOutput.Replace("\r", "").Split('\n').ToList();
+                logLines.RemoveAll(o => o.Trim() == "");
+                logLines.RemoveAll(o => o == "--------- beginning of main");
+                logLines.RemoveAll(o => o == "--------- beginning of system");
 
-                resultCommand4 = resultCommand3.StandardOutput.Replace("\r", "").Split('\n').ToList();
-                resultCommand4.RemoveAll(o => o.Trim() == "");
-                resultCommand4.RemoveAll(o => o == "--------- beginning of main");
-                resultCommand4.RemoveAll(o => o == "--------- beginning of system");
-
-                int indexStart = resultCommand4.FindIndex(o => o.Contains("Beginning full restore..."));
-                int indexProcessComplete = resultCommand4.FindIndex(o => o.Contains("Full restore processing complete."));
-                int indexPassComplete = resultCommand4.FindIndex(o => o.Contains("Full restore pass complete."));
+                int indexStart = logLines.FindIndex(o => o.Contains("Beginning full restore..."));
+                int indexProcessComplete = logLines.FindIndex(o => o.Contains("Full restore processing complete."));
+                int indexPassComplete = logLines.FindIndex(o => o.Contains("Full restore pass complete."));
 
                 if (indexStart < 0 || indexProcessComplete < 0 || indexPassComplete < 0)
                 {
@@ -1505,7 +1483,7 @@ namespace ADBToolLib
                 }
                 if (indexStart < indexProcessComplete && indexStart < indexPassComplete)
                 {
-                    return resultCommand2.StandardOutput;
+                    return restoreOutput.StandardOutput;
                 }
                 else
                 {
@@ -1590,14 +1568,10 @@ namespace ADBToolLib
         public String foregroundProcess { get; private set; }
         public String StopApplication(String AppName)
         {
-            var resultCommand = new List<string>();
             try
             {
                 String Command = "\"am force-stop " + AppName + "\"";
-                var resultCommand1 = ExecuteCommand.StartCommandReadOutputSync("adb -s " + idConnection + " shell " + Command);
-                var resultCommand2 = new List<string>();
-                resultCommand2 = resultCommand1.StandardOutput.Replace("\r", "").Replace("\n", "").Replace("}", "").Split('/').ToList();
-                resultCommand2.RemoveAll(s => s == "");
+                ExecuteCommand.StartCommandReadOutputSync("adb -s " + idConnection + " shell " + Command);
                 return "SUCCESS";
             }
             catch
@@ -1608,16 +1582,13 @@ namespace ADBToolLib
         }
         public bool RunningApplication(String AppName)
         {
-            var resultCommand = new List<string>();
             try
             {
                 String Command = "\" ps | grep " + AppName + "\"";
-                var resultCommand1 = ExecuteCommand.StartCommandReadOutputSync("adb -s " + idConnection + " shell " + Command);
-                var resultCommand2 = new List<string>();
-
-                resultCommand2 = resultCommand1.StandardOutput.Replace("\r", "").Replace("\n", "").Replace("}", "").Split('/').ToList();
-                resultCommand2.RemoveAll(s => s == "");
-                if (resultCommand2.Count > 0)
+                var psOutput = ExecuteCommand.StartCommandReadOutputSync("adb -s " + idConnection + " shell " + Command);
+                var pieces = psOutput.StandardOutput.Replace("\r", "").Replace("\n", "").Replace("}", "").Split('/').ToList();
+                pieces.RemoveAll(s => s == "");
+                if (pieces.Count > 0)
                 {
                     return true;
                 }
@@ -1688,7 +1659,7 @@ namespace ADBToolLib
             else
             {
                 var calronorModel = ModelTZs.FindAll(o => o.Model == model);
-                if(calronorModel.Count()==0)
+                if(calronorModel.Count==0)
                 {
                     return false;
                 }
@@ -1700,13 +1671,13 @@ namespace ADBToolLib
                     Lst = result.StandardOutput.Replace("\r", "").Replace("\n", "").Split('-').ToList();
                     Lst.RemoveAll(o => o == "");
 
-                    foreach (CalronorDevice dd in calronorModel)
+                    foreach (CalronorDevice candidate in calronorModel)
                     {
-                        if (Lst[0] == dd.BuildId)
+                        if (Lst[0] == candidate.BuildId)
                         {
-                            if (Lst[1].StartsWith(dd.Relase))
+                            if (Lst[1].StartsWith(candidate.Relase))
                             {
-                                Device = dd;
+                                Device = candidate;
                                 return true;
                             }
                         }

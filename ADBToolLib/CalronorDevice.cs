@@ -1,4 +1,3 @@
-using ADBToolLib;
 using System.Collections.Generic;
 using System.Drawing;
 namespace ADBToolLib

@@ -94,7 +94,6 @@ namespace ADBToolLib
             // Only this constructor creates ModelTZs; the parameterless one leaves it null, and
             // that null is passed on to every client.
             ModelTZs = new List<CalronorDevice>();
-            ModelTZs.Clear();
         
         }
 
@@ -148,8 +147,7 @@ namespace ADBToolLib
                 // Normalizes line endings so both CRLF and LF output split into one line per
                 // entry; the "List of devices attached" header is expected as the first non-empty
                 // line.
-                List<string> lstr = outputCommand.StandardOutput.Replace("\r", "").Split(new char[] { '\n' }).ToList<string>();
-                List<string> ContentList = new List<string>();
+                List<string> lstr = outputCommand.StandardOutput.Replace("\r", "").Split(new char[] { '\n' }).ToList();
                 Regex checkadbStart = new Regex("^List of devices attached", RegexOptions.IgnoreCase); // Devono esserci queste stringhe in fondo ID riga IP eccetera
                 lstr.RemoveAll(o => o.Trim() == "");
                 // Lines starting with "*" are daemon status messages printed while the server
@@ -164,11 +162,11 @@ namespace ADBToolLib
                         if (this.ConnType == ConnectionType.ethernet)
                         {
                             Regex patternGetList = new Regex(@"(([0-9]|[1-9][0-9]|1[0-9]{2}|2[0-4][0-9]|25[0-5])\.){3}(([0-9]|[1-9][0-9]|1[0-9]{2}|2[0-4][0-9]|25[0-5])\:)([0-9]{1,5})", RegexOptions.IgnoreCase);
-                            Match list = patternGetList.Match(lstr[i]);
-                            if (list.Success)
+                            Match match = patternGetList.Match(lstr[i]);
+                            if (match.Success)
                             {
                                 IPAddress addr;
-                                List<string> ListString = lstr[i].Split(new char[] { ' ' }).ToList<string>();
+                                List<string> ListString = lstr[i].Split(new char[] { ' ' }).ToList();
                                 ListString.RemoveAll(o => o == "");
                                 int port;
                                 string[] AddrPort= ListString[0].Split(new char[] { ':' });
@@ -191,19 +189,16 @@ namespace ADBToolLib
                         else if (this.ConnType == ConnectionType.usb)
                         {
                             Regex patternGetList = new Regex(@"(.*)device product:(.*)model:(.*)device:(.*)\w+", RegexOptions.IgnoreCase);
-                            Match list = patternGetList.Match(lstr[i]);
-                            if (list.Success)
+                            Match match = patternGetList.Match(lstr[i]);
+                            if (match.Success)
                             {
                                
                                 
-                                List<string> ListString = lstr[i].Split(new char[] { ' ' }).ToList<string>();
+                                List<string> ListString = lstr[i].Split(new char[] { ' ' }).ToList();
                                 ListString.RemoveAll(o => o == "");
                                 // Removes the "device" state token so the array passed to the
                                 // client holds the serial and descriptor fields only.
                                 ListString.RemoveAll(o => o == "device");
-                                // Assigning to the lambda parameter does not change the list
-                                // items, so tokens keep any surrounding whitespace.
-                                ListString.ForEach(o => o = o.Trim());
                                 
                                 ClassADBClient newclient = new ClassADBClient(ExecuteCommand, ListString.ToArray(), ModelTZs, OnlyCalronor);
                                 ListDevicesConnected.Add(newclient);
