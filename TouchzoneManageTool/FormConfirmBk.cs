@@ -13,7 +13,7 @@ namespace TouchzoneManageTool
         /// <summary>
         /// Milliseconds to wait before each check for the device's confirmation prompt.
         /// </summary>
-        private int DelayConfim = 1800;
+        private int DelayConfirm = 1800;
         private string FileName = "";
         /// <summary>
         /// Written from the transfer thread, the monitoring thread and the UI thread, so reads must
@@ -48,13 +48,13 @@ namespace TouchzoneManageTool
         public void ExecuteBackupApp(string filename, string appname, string password)
         {
             Error = false;
-            Thread BackupSystemProcess;
+            Thread BackupAppProcess;
             // Clears any confirmation screen left from an earlier run so TapConfirmBackup cannot
             // act on a stale prompt.
             ADB.LastClient.StopApplication("com.android.backupconfirm");
             ADB.LastClient.GoToHome(false);
             FileName = filename;
-            BackupSystemProcess = new Thread(delegate ()
+            BackupAppProcess = new Thread(delegate ()
             {
                 // Only the exact string "FAILURE" counts as an error; a cancel or crash flag set
                 // meanwhile stays.
@@ -66,17 +66,17 @@ namespace TouchzoneManageTool
             {
                 IsBackground = true
             };
-            Thread BackupSystemTask_check = new Thread(delegate ()
+            Thread BackupAppTask_check = new Thread(delegate ()
             {
                 // The device prompt only appears after the backup command starts, so the worker
                 // must be running before the tap attempts begin.
-                BackupSystemProcess.Start();
-                TapConfirmBackup(DelayConfim, 3, true, password);
+                BackupAppProcess.Start();
+                TapConfirmBackup(DelayConfirm, 3, true, password);
 
                 // Runs while the transfer thread is alive. It stops early when the client is gone,
                 // disconnected, or the confirmation app has exited; a crash dialog marks the run as
                 // failed.
-                while (BackupSystemProcess.IsAlive)
+                while (BackupAppProcess.IsAlive)
                 {
                     this.UpdateLabelSize(filename);
                     if (ADB.LastClient != null)
@@ -111,7 +111,7 @@ namespace TouchzoneManageTool
                 // decides: it may still be running after the confirmation app has gone.
                 if (!Error)
                 {
-                    BackupSystemProcess.Join();
+                    BackupAppProcess.Join();
                 }
                 if (Error)
                 {
@@ -139,7 +139,7 @@ namespace TouchzoneManageTool
             {
                 IsBackground = true
             };
-            BackupSystemTask_check.Start();
+            BackupAppTask_check.Start();
         }
 
         private delegate void SizeFileDelegate(string file);
@@ -165,11 +165,11 @@ namespace TouchzoneManageTool
                         // "1 KB", and exactly 1000 stays "1000 B".
                         if (info.Length > (1000 * 1000))
                         {
-                            size = ((int)((float)info.Length / (float)(1000 * 1000))) + " MB";
+                            size = ((int)((float)info.Length / (1000 * 1000))) + " MB";
                         }
                         else if (info.Length > 1000)
                         {
-                            size = ((int)((float)info.Length / (float)1000)) + " KB";
+                            size = ((int)((float)info.Length / 1000)) + " KB";
                         }
                         this.lblSizeFile.Text = string.Format("{0} - {1}", info.Name, size);
                     }
@@ -208,7 +208,7 @@ namespace TouchzoneManageTool
             Thread BackupSystemTask_check = new Thread(delegate ()
             {
                 BackupSystemProcess.Start();
-                TapConfirmBackup(DelayConfim, 8, true, password);
+                TapConfirmBackup(DelayConfirm, 8, true, password);
                 while (BackupSystemProcess.IsAlive)
                 {
                     this.UpdateLabelSize(filename);
@@ -302,7 +302,7 @@ namespace TouchzoneManageTool
             Thread RestoreProcess_check = new Thread(delegate ()
             {
                 RestoreProcess.Start();
-                TapConfirmBackup(DelayConfim, 3, true, password);
+                TapConfirmBackup(DelayConfirm, 3, true, password);
                 while (RestoreProcess.IsAlive)
                 {
                     if (ADB.LastClient != null)
@@ -391,7 +391,7 @@ namespace TouchzoneManageTool
         /// Swaps X and Y when the resolution is wider than tall. Point is a struct, so the caller's
         /// value is unchanged.
         /// </summary>
-        private Point GetPoitTap(OrientationL orientation, Size resolution, Point XY)
+        private Point GetPointTap(OrientationL orientation, Size resolution, Point XY)
         {
             if (resolution.Width > resolution.Height)
             {
@@ -489,7 +489,7 @@ namespace TouchzoneManageTool
             }
         }
 
-        delegate void StringArgReturningVoidDelegate(bool val);
+        delegate void DelegateConfirmVisible(bool val);
         private void ConfirmVisible(bool val)
         {
             try
@@ -497,7 +497,7 @@ namespace TouchzoneManageTool
                 // Marshals to the UI thread; label1 and label2 are always shown one at a time.
                 if (this.label1.InvokeRequired)
                 {
-                    StringArgReturningVoidDelegate d = new StringArgReturningVoidDelegate(ConfirmVisible);
+                    DelegateConfirmVisible d = new DelegateConfirmVisible(ConfirmVisible);
                     this.Invoke(d, new object[] { val });
                 }
                 else
@@ -511,7 +511,7 @@ namespace TouchzoneManageTool
             }
         }
 
-        private bool TapConfirmBackup(int spleep, int retry, bool confirm, string password)
+        private bool TapConfirmBackup(int sleep, int retry, bool confirm, string password)
         {
             int W = ADB.LastClient.resolution.Width;
             int H = ADB.LastClient.resolution.Height;
@@ -535,13 +535,13 @@ namespace TouchzoneManageTool
             int retrys = 0;
             bool result = false;
             string nameactivity = "com.android.backupconfirm.BackupRestoreConfirmation";
-            // Makes retry + 1 attempts, each waiting spleep and then another 500 ms on a miss.
+            // Makes retry + 1 attempts, each waiting sleep and then another 500 ms on a miss.
             // With retry 3 and 1800 ms that is up to 4 × 2300 = 9.2 s; the full backup's retry 8
             // allows 9 attempts, about 20.7 s.
             while (retrys <= retry)
             {
 
-                Thread.Sleep(spleep);
+                Thread.Sleep(sleep);
                 // Only taps while the confirmation activity is in front, compared
                 // case-insensitively after trimming, so a tap never lands on another screen.
                 if (ADB.LastClient.ForeGroungWindows().Trim().ToUpper() == nameactivity.Trim().ToUpper())

@@ -137,16 +137,9 @@ namespace TouchzoneManageTool
         }
         void ADB_EventDeviceConnection(object sender, bool connection, IPAddress ip, int port)
         {
-            var s = true;
-
             if (connection)
             {
-
-                if (connection == s)
-                {
-                    WriteLabelState("Connected to " + ip.ToString() + ":" + port.ToString(), Color.Blue);
-                }
-
+                WriteLabelState("Connected to " + ip.ToString() + ":" + port.ToString(), Color.Blue);
             }
             else
             {
@@ -277,9 +270,6 @@ namespace TouchzoneManageTool
         #endregion
         public void ExtractResource(byte[] bytes, string filename)
         {
-
-            var mem = new MemoryStream(bytes);
-            mem.Read(bytes, 0, bytes.Length);
             File.WriteAllBytes(filename, bytes);
    }
         /// <summary>
@@ -519,12 +509,11 @@ namespace TouchzoneManageTool
                 if (this.txtIP.Text.Contains(":"))
                 {
                     Ip = this.txtIP.Text.Trim().Split(':')[0];
-                    var port = this.txtIP.Text.Trim().Split(':')[1];
                 }
                 IPAddress addrip;
                 if (IPAddress.TryParse(Ip, out addrip))
                 {
-                    WriteLabelState("Try to disconnect to " + Ip.ToString(), Color.Blue);
+                    WriteLabelState("Try to disconnect to " + Ip, Color.Blue);
                     ClassADBClient lc = ADB.ListDevicesConnected.Find(o => o.addr.ToString() == Ip.Trim());
 
                     if (lc == null)
@@ -622,11 +611,11 @@ namespace TouchzoneManageTool
         /// <summary>
         /// Taps the backup/restore confirmation screen. Confirm taps near the bottom right at
         /// (width-10, height-50); deny taps at x = 10. For example, 800x1280 gives (790,1230) or
-        /// (10,1230). Each of the retry passes (at least one) first sleeps spleep ms, then taps if
+        /// (10,1230). Each of the retry passes (at least one) first waits sleep ms, then taps if
         /// the confirmation window is in the foreground, so more than one tap can land. Returns
         /// true if at least one tap was sent.
         /// </summary>
-        bool TapConfirmBackup(int spleep, int retry, bool confirm)
+        bool TapConfirmBackup(int sleep, int retry, bool confirm)
         {
             int width = ADB.LastClient.resolution.Width;
             int height = ADB.LastClient.resolution.Height;
@@ -643,7 +632,7 @@ namespace TouchzoneManageTool
             bool confirmed = false;
             for (int i = 0; i < retry; i++)
             {
-                Thread.Sleep(spleep);
+                Thread.Sleep(sleep);
                 string foreground = "com.android.backupconfirm.BackupRestoreConfirmation";
                 // The window name is compared trimmed and case-insensitively.
                 if (ADB.LastClient.ForeGroungWindows().Trim().ToUpper() == foreground.Trim().ToUpper())
@@ -915,7 +904,7 @@ namespace TouchzoneManageTool
             try
             {
                 Cursor = Cursors.WaitCursor;
-                Dictionary<string, string> dicUplload = new Dictionary<string, string>();
+                Dictionary<string, string> dicUpload = new Dictionary<string, string>();
 
                 List<string> listFilePath = txtFileFrom.Text.Split(';').ToList();
                 listFilePath.RemoveAll(o => o == "");
@@ -934,40 +923,40 @@ namespace TouchzoneManageTool
                             {
                                 if (res == "FAILURE" || res == "ERROR")
                                 {
-                                    dicUplload.Add(item, res);
+                                    dicUpload.Add(item, res);
                                 }
                             }
                         }
                         else
                         {
                             MessageBox.Show("Error to send file", "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
-                            dicUplload.Add(item, "ERROR");
+                            dicUpload.Add(item, "ERROR");
                         }
 
                     }
                     else
                     {
-                        dicUplload.Add(item, "NOT EXSIT");
+                        dicUpload.Add(item, "NOT EXSIT");
                     }
                 }
                 if (listFilePath.Count == 0)
                 {
                     MessageBox.Show("No file selected", "Error", MessageBoxButtons.OK, MessageBoxIcon.Warning);
                 }
-                else if (dicUplload.Count == 0)
+                else if (dicUpload.Count == 0)
                 {
                     MessageBox.Show("File transfer successfully", "Info", MessageBoxButtons.OK, MessageBoxIcon.Information);
                 }
                 else
                 {
                     string error = "";
-                    foreach (var item in dicUplload)
+                    foreach (var item in dicUpload)
                     {
                         error = error + item.Key + " " + item.Value + "\n";
                     }
                     // Shows failures over total. For example, one failure among three files reads
                     // "(1/3)".
-                    MessageBox.Show("Error to trasfer file (" + dicUplload.Count + "/" + listFilePath.Count + ")\n" + error, "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                    MessageBox.Show("Error to trasfer file (" + dicUpload.Count + "/" + listFilePath.Count + ")\n" + error, "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
                 }
 
             }
@@ -1004,8 +993,8 @@ namespace TouchzoneManageTool
             if (ADB.LastClient != null && ADB.LastClient.state == State.device)
             {
                 List<string> listfoundall = new List<string>();
-                listfoundall.AddRange(ADB.LastClient.GetThirdPartApp().ToArray());
-                listfoundall.AddRange(ADB.LastClient.GetCalronorApp().ToArray());
+                listfoundall.AddRange(ADB.LastClient.GetThirdPartApp());
+                listfoundall.AddRange(ADB.LastClient.GetCalronorApp());
                 listApps.Items.AddRange(listfoundall.ToArray());
             }
             else

@@ -34,7 +34,7 @@ namespace TouchzoneManageTool
                 ConfigurationPath = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData) + "\\Calronor\\" + Application.ProductName;
                 // The adb files must be on disk before the main window is created, because they
                 // are run from this folder.
-                WriteDepandance(ConfigurationPath);
+                WriteDependencies(ConfigurationPath);
 
 
                 // Registered after the files are unpacked and before the main form loads, so
@@ -97,7 +97,7 @@ namespace TouchzoneManageTool
 
         }
 
-        private static void WriteDepandance(string _ConfigurationPath)
+        private static void WriteDependencies(string _ConfigurationPath)
         {
             
             if(!Directory.Exists(_ConfigurationPath))
